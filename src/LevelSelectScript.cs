@@ -95,4 +95,13 @@ public partial class LevelSelectScript : MonoBehaviour
             cameraHolder.eulerAngles = cameraAngles;
         }
     }
+    public virtual IEnumerator loadLevelPreview(int levelNr)
+    {
+        GameObject track             = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/track" + levelNr)));
+        track.name                   = "Track";
+        track.transform.parent       = allLevels;
+        track.transform.localScale   = Vector3.zero;
+        track.AddComponent("LevelSelectLevelAppear");
+        yield break;
+    }
 }
