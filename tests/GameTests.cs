@@ -74,8 +74,8 @@ public class GameTests
         Assert.Equal(2, Application.loadedLevel);
         Assert.Same(global, GameObject.Find("Global"));
         Assert.Same(music, GameObject.Find("menuMusic"));
-        Assert.Equal(1, Named("Global"));
-        Assert.Equal(1, Named("menuMusic"));
+        Assert.Single(Object.FindObjectsOfType(typeof(GlobalScript)));
+        Assert.Single(Object.FindObjectsOfType(typeof(MenuMusicScript)));
     }
 
     [Fact]
@@ -325,8 +325,8 @@ public class GameTests
 
         Play("click selectButton", "frames 200", "click pauseButton", "click mainMenuButton", "frames 20");
         Assert.Equal(1, Application.loadedLevel);
-        Assert.Equal(1, Named("Global"));
-        Assert.Equal(1, Named("menuMusic"));
+        Assert.Single(Object.FindObjectsOfType(typeof(GlobalScript)));
+        Assert.Single(Object.FindObjectsOfType(typeof(MenuMusicScript)));
     }
 
     [Fact]
