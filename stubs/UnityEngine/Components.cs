@@ -51,7 +51,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TextAnchor { UpperLeft, MiddleCenter }
+    public enum TextAnchor { MiddleCenter }
 
     public class TextMesh : Component
     {
@@ -102,7 +102,7 @@ namespace UnityEngine
     public class Collider : Component
     {
         // A unit box around the object, scaled with it.
-        public Bounds bounds => new Bounds(transform.position, transform.localScale);
+        public Bounds bounds => new Bounds(transform.localScale);
     }
 
     public class Collision

@@ -40,13 +40,13 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x, y, width, height;
+        public float x, width;
     }
 
     public struct Bounds
     {
-        public Vector3 center, size;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 size;
+        public Bounds(Vector3 size) { this.size = size; }
     }
 
     public static class Mathf

@@ -142,7 +142,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         Vector3 angles, pos;
-        Transform up_;
+        Transform above;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localScale = Vector3.one;
 
@@ -162,14 +162,14 @@ namespace UnityEngine
         // Setting the parent keeps the world position and angles, as in Unity.
         public Transform parent
         {
-            get => up_;
+            get => above;
             set { var p = position; var a = eulerAngles; SetParent(value); position = p; eulerAngles = a; }
         }
 
         internal void SetParent(Transform p)
         {
-            up_?.children.Remove(this);
-            up_ = p;
+            above?.children.Remove(this);
+            above = p;
             p?.children.Add(this);
         }
 
