@@ -173,14 +173,17 @@ public class GameTests
         ToRace(new string[0]);
         var texts = new List<string> { "" };
         var start = Position("Player0");
+        var framesOfThree = 0;
         for (int i = 0; i < 480; i++)
         {
             Play("frames 1");
             var text = Get<GUIText>("countDownText").text;
             if (text != texts.Last()) texts.Add(text);
+            if (text == "3") framesOfThree++;
             if (text == "1") Assert.Equal(start, Position("Player0"));
         }
         Assert.Equal(new[] { "", "GET READY!", "3", "2", "1", "Go!", "" }, texts);
+        Assert.InRange(framesOfThree, 67, 68); // 90 steps at 80 a second
         Assert.True(Position("Player0").x > start.x + 5);
         Assert.Null(GameObject.Find("countDownTextBackground"));
     }

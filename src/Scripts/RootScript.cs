@@ -22,7 +22,7 @@ public class RootScript : MonoBehaviour
     float cameraPanAmount;
     GlobalScript Global;
     public int nrOfPlayersFinishedRace;
-    public int countDownTimer = -120;
+    public float countDownTimer = -120;
     bool raceOverDoOnce;
 
     GameObject playButton;
@@ -108,7 +108,7 @@ public class RootScript : MonoBehaviour
             mainCamera.localEulerAngles = camRotTmp;
 
             if (!gamePaused)
-                countDownTimer = (int)(countDownTimer + 80 * Time.deltaTime);
+                countDownTimer = countDownTimer + 80 * Time.deltaTime;
             if (countDownTimer >= 0 && countDownTimer < 90)
             {
                 if (countDownState == 0)
