@@ -4,8 +4,6 @@ using System.Collections;
 [System.Serializable]
 public class BackButtonScript : MonoBehaviour 
 {
-    
-    public BackButtonScript () {}
     public virtual IEnumerator OnMouseDown ()
     {
     	audio.Play ();
@@ -14,9 +12,5 @@ public class BackButtonScript : MonoBehaviour
     	GameObject.Find ("AdHandler").transform.position = adHandlerPosition;
     	yield return new WaitForSeconds (0.3f);
     	Application.LoadLevel (Application.loadedLevel - 1);
-    }
-    
-    public virtual void Main ()
-    {
     }
 }

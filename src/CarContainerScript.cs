@@ -10,7 +10,6 @@ public class CarContainerScript : MonoBehaviour
     private  TextMesh computerText;
     private  TextMesh offText;
     
-    public CarContainerScript () {}
     public virtual void Start ()
     {
     	_global = (GlobalScript)GameObject.Find ("Global").GetComponent (typeof(GlobalScript));
@@ -100,9 +99,5 @@ public class CarContainerScript : MonoBehaviour
     	_global.playerStates [playerNr] = _global.playerStates [playerNr] - 1;
     	if (_global.playerStates [playerNr] < 0) _global.playerStates [playerNr] = 2;
     	if (_global.playerStates [playerNr] == 0) ((AudioSource)GameObject.Find ("menuSounds").GetComponent (typeof(AudioSource))).audio.PlayOneShot (((MenuSoundsScript)GameObject.Find ("menuSounds").GetComponent (typeof(MenuSoundsScript))).menuSoundNegative); else ((AudioSource)GameObject.Find ("menuSounds").GetComponent (typeof(AudioSource))).audio.PlayOneShot (((MenuSoundsScript)GameObject.Find ("menuSounds").GetComponent (typeof(MenuSoundsScript))).menuSoundPositive);
-    }
-    
-    public virtual void Main ()
-    {
     }
 }

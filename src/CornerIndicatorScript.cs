@@ -18,7 +18,6 @@ public class CornerIndicatorScript : MonoBehaviour
     private  TextMesh tapToTurnText;
     private  GameObject tapToTurnBackground;
     
-    public CornerIndicatorScript () {}
     public virtual void Start ()
     {
     	root = (RootScript)GameObject.Find ("root").GetComponent (typeof(RootScript));
@@ -106,9 +105,5 @@ public class CornerIndicatorScript : MonoBehaviour
     	rotSpeed *= 0.95f;
     	fakeAngle += rotSpeed;
     	transform.Rotate (transform.up, rotSpeed);
-    }
-    
-    public virtual void Main ()
-    {
     }
 }

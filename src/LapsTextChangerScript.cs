@@ -6,7 +6,6 @@ public class LapsTextChangerScript : MonoBehaviour
     public   bool negative;
     private  GlobalScript Global;
     
-    public LapsTextChangerScript () {}
     public virtual void Start ()
     {
     	Global = (GlobalScript)GameObject.Find ("Global").GetComponent (typeof(GlobalScript));
@@ -25,9 +24,5 @@ public class LapsTextChangerScript : MonoBehaviour
     	        Global.nrOfLaps = Global.nrOfLaps + 1;
     	    }
     	}
-    }
-    
-    public virtual void Main ()
-    {
     }
 }

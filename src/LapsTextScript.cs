@@ -6,7 +6,6 @@ public class LapsTextScript : MonoBehaviour
     private  TextMesh text;
     private  GlobalScript Global;
     
-    public LapsTextScript () {}
     public virtual void Start ()
     {
     	Global = (GlobalScript)GameObject.Find ("Global").GetComponent (typeof(GlobalScript));
@@ -17,9 +16,5 @@ public class LapsTextScript : MonoBehaviour
     public virtual void Update ()
     {
     	text.text = Global.nrOfLaps.ToString ();
-    }
-    
-    public virtual void Main ()
-    {
     }
 }

@@ -5,7 +5,6 @@ public class LevelSelectLevelAppear : MonoBehaviour
 {
     public   LevelSelectScript root;
     
-    public LevelSelectLevelAppear () {}
     public virtual void Start ()
     {
     	root = (LevelSelectScript)GameObject.Find ("levelSelectLogic").GetComponent (typeof(LevelSelectScript));
@@ -21,9 +20,5 @@ public class LevelSelectLevelAppear : MonoBehaviour
     	} else {
     	    transform.localScale = transform.localScale + ((Vector3.one * 0.27f) - transform.localScale) * 0.3f;
     	}
-    }
-    
-    public virtual void Main ()
-    {
     }
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 [System.Serializable]
-public partial class LevelSelectScript : MonoBehaviour
+public class LevelSelectScript : MonoBehaviour
 {
     int loadLevelNrOffset = 4;
     public float currentSelectedLevel;

@@ -4,8 +4,6 @@ using System.Collections;
 [System.Serializable]
 public class MainMenuButtonScript : MonoBehaviour 
 {
-    
-    public MainMenuButtonScript () {}
     public virtual IEnumerator OnMouseDown ()
     {
     	((AudioSource)GameObject.Find ("sounds").GetComponent (typeof(AudioSource))).audio.PlayOneShot ((AudioClip)Resources.Load ("Sounds/menu_select_positive"));
@@ -14,9 +12,5 @@ public class MainMenuButtonScript : MonoBehaviour
     	GameObject.Find ("AdHandler").transform.position = adHandlerPosition;
     	yield return new WaitForSeconds (0.2f);
     	Application.LoadLevel (1);
-    }
-    
-    public virtual void Main ()
-    {
     }
 }

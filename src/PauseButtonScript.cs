@@ -9,7 +9,6 @@ public class PauseButtonScript : MonoBehaviour
     private  GameObject countDownTextBackground;
     private  GameObject countDownText;
     
-    public PauseButtonScript () {}
     public virtual void Start ()
     {
     	root = (RootScript)GameObject.Find ("root").GetComponent (typeof(RootScript));
@@ -36,9 +35,5 @@ public class PauseButtonScript : MonoBehaviour
     	GameObject.Find ("AdHandler").transform.position = adHandlerPosition;
     	root.gamePaused = true;
     	gameObject.SetActive (false);
-    }
-    
-    public virtual void Main ()
-    {
     }
 }

@@ -8,7 +8,6 @@ public class PlayButtonScript : MonoBehaviour
     private  GameObject countDownTextBackground;
     private  GameObject countDownText;
     
-    public PlayButtonScript () {}
     public virtual void Start ()
     {
     	pauseButton = GameObject.Find ("pauseButton");
@@ -32,9 +31,5 @@ public class PlayButtonScript : MonoBehaviour
     	GameObject.Find ("AdHandler").transform.position = adHandlerPosition;
     	root.gamePaused = false;
     	gameObject.SetActive (false);
-    }
-    
-    public virtual void Main ()
-    {
     }
 }

@@ -433,6 +433,4 @@ public class PlayerScript : MonoBehaviour {
 			}
 		}
 	}
-	
-	public virtual void Main () {}
 }

@@ -25,6 +25,4 @@ public class PlayerSelectRootScript : MonoBehaviour {
 			cameraHolder.eulerAngles = new Vector3(cameraHolder.eulerAngles.x, cameraHolder.eulerAngles.y * 0.9f, cameraHolder.eulerAngles.z);
 		}
 	}
-	
-	public virtual void Main () {}
 }

@@ -19,6 +19,4 @@ public class PlayerSelectScript : MonoBehaviour {
 		else
 			((AudioSource)GameObject.Find("menuSounds").GetComponent(typeof(AudioSource))).audio.PlayOneShot(((MenuSoundsScript)GameObject.Find("menuSounds").GetComponent(typeof(MenuSoundsScript))).menuSoundPositive);
 	}
-	
-	public virtual void Main () {}
 }

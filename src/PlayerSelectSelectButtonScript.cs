@@ -22,6 +22,4 @@ public class PlayerSelectSelectButtonScript : MonoBehaviour {
 			audio.Play();
 		}
 	}
-	
-	public virtual void Main () {}
 }

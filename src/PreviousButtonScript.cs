@@ -37,6 +37,4 @@ public class PreviousButtonScript : MonoBehaviour {
 	public virtual void OnMouseUp () {
 		mouseUp = true;
 	}
-	
-	public virtual void Main () {}
 }

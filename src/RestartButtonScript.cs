@@ -4,8 +4,6 @@ using System.Collections;
 [System.Serializable]
 public class RestartButtonScript : MonoBehaviour 
 {
-    
-    public RestartButtonScript () {}
     public virtual IEnumerator OnMouseDown ()
     {
     	((AudioSource)GameObject.Find ("sounds").GetComponent (typeof(AudioSource))).audio.PlayOneShot ((AudioClip)Resources.Load ("Sounds/menu_select_positive"));
@@ -14,9 +12,5 @@ public class RestartButtonScript : MonoBehaviour
     	GameObject.Find ("AdHandler").transform.position = adHandlerPosition;
     	yield return new WaitForSeconds (0.2f);
     	Application.LoadLevel (Application.loadedLevel);
-    }
-    
-    public virtual void Main ()
-    {
     }
 }
