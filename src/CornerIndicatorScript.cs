@@ -58,7 +58,7 @@ public class CornerIndicatorScript : MonoBehaviour
     	screenX = 70;
     	if (top) screenY = (int)(Camera.main.pixelHeight - 70);
     	if (right) screenX = (int)(Camera.main.pixelWidth - 70);
-    	transform.position = Camera.main.ScreenToWorldPoint (new Vector3 ((float)screenX, (float)screenY, 25f));
+    	transform.position = Camera.main.ScreenToWorldPoint (new Vector3 (screenX, screenY, 25f));
     	transform.localScale = Vector3.zero;
     	startRot = transform.eulerAngles;
     }

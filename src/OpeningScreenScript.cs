@@ -49,11 +49,11 @@ public class OpeningScreenScript : MonoBehaviour
         if (startGame)
         {
             changeLevelTimer += Time.deltaTime * 60;
-            gameStartRotSpeed += 0.03f * ((60) * Time.deltaTime);
+            gameStartRotSpeed += 0.03f * (60 * Time.deltaTime);
             if (!(gameStartRotSpeed <= 0))
             {
                 Vector3 cameraAngles = cameraHolder.eulerAngles;
-                cameraAngles.x = cameraHolder.eulerAngles.x - gameStartRotSpeed * ((60) * Time.deltaTime);
+                cameraAngles.x = cameraHolder.eulerAngles.x - gameStartRotSpeed * (60 * Time.deltaTime);
                 cameraHolder.eulerAngles = cameraAngles;
             }
             if (!(cameraHolder.eulerAngles.x >= 275))

@@ -289,8 +289,8 @@ public class PlayerScript : MonoBehaviour {
 			}
 			
 			
-			engineSounds.volume = (float)0.4 +  (actualSpeed - boostSpeed*0.9f)/7;
-			engineSounds.pitch	=  (float)0.3 +	(actualSpeed - boostSpeed*0.7f)/10;
+			engineSounds.volume = 0.4f +  (actualSpeed - boostSpeed*0.9f)/7;
+			engineSounds.pitch	=  0.3f +	(actualSpeed - boostSpeed*0.7f)/10;
 			
 			carTopYSpeed -= 0.02f * (60*Time.deltaTime);
 			carTop.localPosition = new Vector3(carTop.localPosition.x, carTop.localPosition.y + carTopYSpeed * (60*Time.deltaTime), carTop.localPosition.z);
