@@ -68,10 +68,9 @@ public class RootScript : MonoBehaviour
         mainCamera = transform.Find("Main Camera").transform; //Get the camera objekt        
 
         //Changes the view slightly for a better look
-        int camRot = 5;
-        Vector3 camRotTmp = mainCamera.localEulerAngles;
-        camRotTmp.x = camRot;
-        mainCamera.localEulerAngles = camRotTmp;
+        Vector3 cameraAngles = mainCamera.localEulerAngles;
+        cameraAngles.x = 5;
+        mainCamera.localEulerAngles = cameraAngles;
 
 
         player = new PlayerScript[nrOfPlayers]; //player-objects
@@ -102,10 +101,9 @@ public class RootScript : MonoBehaviour
         {
             cameraPanAmount = ((45 - mainCamera.localEulerAngles.x) * 0.04f);
             if (cameraPanAmount > 0.3f) { cameraPanAmount = 0.3f; }
-            float camRot = mainCamera.localEulerAngles.x + cameraPanAmount * (60 * Time.deltaTime);
-            Vector3 camRotTmp = mainCamera.localEulerAngles;
-            camRotTmp.x = camRot;
-            mainCamera.localEulerAngles = camRotTmp;
+            Vector3 cameraAngles = mainCamera.localEulerAngles;
+            cameraAngles.x = mainCamera.localEulerAngles.x + cameraPanAmount * (60 * Time.deltaTime);
+            mainCamera.localEulerAngles = cameraAngles;
 
             if (!gamePaused)
                 countDownTimer = countDownTimer + 80 * Time.deltaTime;
@@ -126,13 +124,11 @@ public class RootScript : MonoBehaviour
                     sounds.audio.PlayOneShot((AudioClip)Resources.Load("Sounds/countdown_counting"));
                     countDownState++;
                 }
-                int newWidth = 150;
                 Rect newSize = countDownTextBackground.pixelInset;
-                newSize.width = newWidth;
+                newSize.width = 150;
                 countDownTextBackground.pixelInset = newSize;
-                float newX = -countDownTextBackground.pixelInset.width / 2;
                 Rect newPos = countDownTextBackground.pixelInset;
-                newPos.x = newX;
+                newPos.x = -countDownTextBackground.pixelInset.width / 2;
                 countDownTextBackground.pixelInset = newPos;
                 countDownText.text = "3";
             }
@@ -165,14 +161,12 @@ public class RootScript : MonoBehaviour
                     music.Play();
                 gameStarted = true;
                 countDownText.text = "Go!";
-                int newWidth = 170;
                 Rect newSize = countDownTextBackground.pixelInset;
-                newSize.width = newWidth;
+                newSize.width = 170;
                 countDownTextBackground.pixelInset = newSize;
 
-                float newX = -countDownTextBackground.pixelInset.width / 2;
                 Rect newPos = countDownTextBackground.pixelInset;
-                newPos.x = newX;
+                newPos.x = -countDownTextBackground.pixelInset.width / 2;
                 countDownTextBackground.pixelInset = newPos;
             }
             else if (countDownTimer >= 410)
@@ -189,24 +183,23 @@ public class RootScript : MonoBehaviour
             ((TextMesh)GameObject.Find("TopText").GetComponent(typeof(TextMesh))).text = "Race finished!";
             ((AudioSource)GameObject.Find("root").GetComponent(typeof(AudioSource))).audio.volume = 0.6f;
 
-            int moveAmount = -10;
-            Vector3 adTmp = GameObject.Find("AdHandler").transform.position;
-            adTmp.x = moveAmount;
-            GameObject.Find("AdHandler").transform.position = adTmp;
+            Vector3 adHandlerPosition = GameObject.Find("AdHandler").transform.position;
+            adHandlerPosition.x = -10f;
+            GameObject.Find("AdHandler").transform.position = adHandlerPosition;
 
             raceOverDoOnce = true;
         }
 
         for (int i = 0; i < nrOfPlayers; i++) //Orders the players through their checkpoint count
         {
-            int tempInt = nrOfPlayers - 1;
+            int position = nrOfPlayers - 1;
             for (int j = 0; j < nrOfPlayers; j++)
             {
                 if (playerPosValue[i] > playerPosValue[j] && i != j)
-                    tempInt -= 1;
+                    position -= 1;
             }
-            playerPositions[tempInt] = i;
-            playerPosition[i] = tempInt;
+            playerPositions[position] = i;
+            playerPosition[i] = position;
         }
         for (int i = 0; i < nrOfPlayers; i++) //Gives each player a position for performance-saving
         {

@@ -18,10 +18,9 @@ public class SelectButtonScript : MonoBehaviour
 
     public void OnMouseDown()
     {
-        int moveAmount = 10;
-        Vector3 adTmp = GameObject.Find("AdHandler").transform.position;
-        adTmp.x = moveAmount;
-        GameObject.Find("AdHandler").transform.position = adTmp;
+        Vector3 adHandlerPosition = GameObject.Find("AdHandler").transform.position;
+        adHandlerPosition.x = 10f;
+        GameObject.Find("AdHandler").transform.position = adHandlerPosition;
 
         this.audio.Play();
         root.startGame = true;

@@ -14,14 +14,12 @@ public class ShadowFollowScript : MonoBehaviour
 
     public void Update()
     {
-        float pos = objectToFollow.transform.position.x;
-        Vector3 posTmp = this.transform.position;
-        posTmp.x = pos;
-        this.transform.position = posTmp;
+        Vector3 position = this.transform.position;
+        position.x = objectToFollow.transform.position.x;
+        this.transform.position = position;
 
-        pos = objectToFollow.transform.position.z;
-        posTmp = this.transform.position;
-        posTmp.z = pos;
-        this.transform.position = posTmp;
+        position = this.transform.position;
+        position.z = objectToFollow.transform.position.z;
+        this.transform.position = position;
     }
 }

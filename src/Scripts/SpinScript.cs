@@ -20,9 +20,8 @@ public class SpinScript : MonoBehaviour
 
     public void Update()
     {
-        float speedCalc = this.transform.eulerAngles.y + (spinSpeed - (startY - this.transform.position.y) * 10);
         Vector3 angleChange = this.transform.eulerAngles;
-        angleChange.y = speedCalc;
+        angleChange.y = this.transform.eulerAngles.y + (spinSpeed - (startY - this.transform.position.y) * 10);
         this.transform.eulerAngles = angleChange;
     }
 }

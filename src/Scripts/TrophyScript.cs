@@ -31,10 +31,9 @@ public class TrophyScript : MonoBehaviour
     public void Update()
     {
         //Just for the spin-effect
-        float speedCalc = this.transform.localEulerAngles.y + 1;
-        Vector3 vectorTemp = this.transform.localEulerAngles;
-        vectorTemp.y = speedCalc;
-        this.transform.localEulerAngles = vectorTemp;
+        Vector3 angles = this.transform.localEulerAngles;
+        angles.y = this.transform.localEulerAngles.y + 1;
+        this.transform.localEulerAngles = angles;
 
         //Sets the position and siez of the trophy
         transform.position = player.position + posOffset;

@@ -17,17 +17,15 @@ public class WaveScript : MonoBehaviour
     {
         ySpeed -= 0.05f; //Gravitation on the water to get in down-position
 
-        float ypos = this.transform.position.y + ySpeed;
-        Vector3 vectorTemp = this.transform.position;
-        vectorTemp.y = ypos;
-        this.transform.position = vectorTemp;
+        Vector3 position = this.transform.position;
+        position.y = this.transform.position.y + ySpeed;
+        this.transform.position = position;
 
         if (this.transform.position.y < startY)
         {
-            float tempFloat = startY;
-            Vector3 tempVector = this.transform.position;
-            tempVector.y = tempFloat;
-            this.transform.position = tempVector;
+            position = this.transform.position;
+            position.y = startY;
+            this.transform.position = position;
             ySpeed = 0;
         }
     }
