@@ -132,40 +132,40 @@ public class PlayerScript : MonoBehaviour {
 				
 				if (!bot) {
 					if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
-						int touchCount = 0;
+						int touchNr = 0;
 						tempTurn = false;
 						
 						
 						if (playerNr == 0) {
-							touchCount = 0;
-							while (touchCount < Input.touchCount) {
-								if (Input.GetTouch(touchCount).position.x > Screen.width / 2 && Input.GetTouch(touchCount).position.y < Screen.height / 2)
+							touchNr = 0;
+							while (touchNr < Input.touchCount) {
+								if (Input.GetTouch(touchNr).position.x > Screen.width / 2 && Input.GetTouch(touchNr).position.y < Screen.height / 2)
 									tempTurn = true;
-								touchCount++;
+								touchNr++;
 							}
 						}
 						else if (playerNr == 1) {
-							touchCount = 0;
-							while (touchCount < Input.touchCount) {
-								if (Input.GetTouch(touchCount).position.x < Screen.width / 2 && Input.GetTouch(touchCount).position.y < Screen.height / 2)
+							touchNr = 0;
+							while (touchNr < Input.touchCount) {
+								if (Input.GetTouch(touchNr).position.x < Screen.width / 2 && Input.GetTouch(touchNr).position.y < Screen.height / 2)
 									tempTurn = true;
-								touchCount++;
+								touchNr++;
 							}
 						}
 						else if (playerNr == 2) {
-							touchCount = 0;
-							while (touchCount < Input.touchCount) {
-								if (Input.GetTouch(touchCount).position.x < Screen.width / 2 && Input.GetTouch(touchCount).position.y > Screen.height / 2)
+							touchNr = 0;
+							while (touchNr < Input.touchCount) {
+								if (Input.GetTouch(touchNr).position.x < Screen.width / 2 && Input.GetTouch(touchNr).position.y > Screen.height / 2)
 									tempTurn = true;
-								touchCount++;
+								touchNr++;
 							}
 						}
 						else if (playerNr == 3) {
-							touchCount = 0;
-							while (touchCount < Input.touchCount) {
-								if (Input.GetTouch(touchCount).position.x > Screen.width / 2 && Input.GetTouch(touchCount).position.y > Screen.height / 2)
+							touchNr = 0;
+							while (touchNr < Input.touchCount) {
+								if (Input.GetTouch(touchNr).position.x > Screen.width / 2 && Input.GetTouch(touchNr).position.y > Screen.height / 2)
 									tempTurn = true;
-								touchCount++;
+								touchNr++;
 							}
 						}
 						
