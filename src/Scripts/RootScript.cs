@@ -62,10 +62,10 @@ public class RootScript : MonoBehaviour
             nrOfLaps = Global.nrOfLaps; //Gets how many laps this circuit has
         }
         else
-            actualNrOfPlayers = 4;
+            actualNrOfPlayers = nrOfPlayers;
 
 
-        mainCamera = transform.Find("Main Camera").transform; //Get the camera objekt        
+        mainCamera = transform.Find("Main Camera"); //Get the camera object        
 
         //Changes the view slightly for a better look
         Vector3 cameraAngles = mainCamera.localEulerAngles;

@@ -35,7 +35,7 @@ public class TrophyScript : MonoBehaviour
         angles.y = this.transform.localEulerAngles.y + 1;
         this.transform.localEulerAngles = angles;
 
-        //Sets the position and siez of the trophy
+        //Sets the position and size of the trophy
         transform.position = player.position + posOffset;
         transform.localScale = player.localScale * (2 + (4 - trophyPos) / 2);
     }
